@@ -131,11 +131,9 @@ public class game_ui : 	MonoBehaviour
 		ui_button_count = 6;
 
 		// One time step is two minutes, so the starting value of 10 gives a 20 minute timer.
-		// time_minute here is 30, which is not 10 % 30 * 2 = 20, so the clock and the dial agree
-		// only after Mark_Time_Step or the first countdown tick.
 		time_step = 10;
 		time_hour   = 0;
-		time_minute = time_step * 3;
+		time_minute = time_step % 30 * 2;
 		time_second = 0;
 		time_start = 0;
 
@@ -298,15 +296,14 @@ public class game_ui : 	MonoBehaviour
 				time_second -= 1;
 			}
 		}
-		// Borrow on underflow. An empty seconds field is refilled with 60 rather than 59, so each
-		// minute lasts 61 ticks. When the minutes reach zero and an hour remains, the minutes are
-		// refilled with 59.
+		// Borrow on underflow. An empty seconds field takes a minute as 60 seconds. When no minute
+		// is left and an hour remains, the hour gives 60 minutes, one of them taken at once.
 		if(time_second <= 0) {
 			time_second = 0;
-			if(time_minute > 0) {
+			if(time_minute > 0 || time_hour > 0) {
 				time_second = 60;
 				time_minute -= 1;
-				if(time_minute <= 0) {
+				if(time_minute < 0) {
 					time_minute = 0;
 					if(time_hour > 0) {
 						time_minute = 59;
