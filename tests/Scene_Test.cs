@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -41,6 +42,11 @@ public class Scene_Test : IDisposable
 	protected static bool Shown( string name )
 	{
 		return GameObject.Find( name ) != null;
+	}
+
+	protected static GameObject[] Active( string name )
+	{
+		return Player.objects.Where( o => o.activeSelf && o.name == name ).ToArray();
 	}
 
 	protected static Vector3 Position( string name )
