@@ -58,6 +58,10 @@ public class Action_Tests : Scene_Test
 		Assert.Equal( 2, monsters.monster[m].type );
 		Assert.Single( Active( "boom(Clone)" ) );
 		Assert.Equal( "hit", Source.clip.name );
+		// A falling monster is not hit again.
+		Vector3 target = monsters.monster[m].p2;
+		Assert.False( monsters.Pick_Monster( monsters.monster[m].clone.transform.position ) );
+		Assert.Equal( target, monsters.monster[m].p2 );
 		GameObject shot = Active( "gun(Clone)" ).Single();
 		Vector3 p = shot.transform.position;
 		Run( "frames 10" );

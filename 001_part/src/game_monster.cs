@@ -86,6 +86,7 @@ public class game_monster : MonoBehaviour
 		monster[index].clone_node_count = 19;
 		for ( int k = 0; k < monster[index].clone_node_count; k ++ ) {
 			monster[index].clone_node[k].transform.position = pos;
+			monster[index].clone_node_pos[k] = pos;
 			monster[index].clone_node[k].SetActive( true );
 		}
 		
@@ -101,14 +102,14 @@ public class game_monster : MonoBehaviour
 		// Hits are tested in the x-y plane only, so depth is ignored.
 		p.z = 0.0f;
 		for ( int i = 0; i < monster_count; i ++ ) {
-			if ( monster[i].type == 0 ) {
+			if ( monster[i].type != 1 ) {
 				continue;
 			}
 
 			Vector3 p2 = monster[i].clone.transform.position;
 			p2.z = 0.0f;
 			float d = Vector3.Distance( p, p2 );
-			// The first live monster within 1.5 units is hit, and only one monster is hit per
+			// The first flying monster within 1.5 units is hit, and only one monster is hit per
 			// call.
 			if ( d < 1.5f ) {
 				monster[i].type = 2;
