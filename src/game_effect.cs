@@ -32,13 +32,13 @@ public class game_effect : MonoBehaviour
 		
 		// Per-frame UV drift comes from these speeds. Each axis is drawn between a tenth of the
 		// speed and the full speed, for example 0.0002 to 0.002.
-		mirror[0].uv_spped = 0.002f;
-		mirror[1].uv_spped = 0.003f;
+		mirror[0].uv_speed = 0.002f;
+		mirror[1].uv_speed = 0.003f;
 		
-		mirror[0].uv.x = Random.Range( mirror[0].uv_spped * 0.1f, mirror[0].uv_spped );
-		mirror[0].uv.y = Random.Range( mirror[0].uv_spped * 0.1f, mirror[0].uv_spped );
-		mirror[1].uv.x = Random.Range( mirror[1].uv_spped * 0.1f, mirror[1].uv_spped );
-		mirror[1].uv.y = Random.Range( mirror[1].uv_spped * 0.1f, mirror[1].uv_spped );
+		mirror[0].uv.x = Random.Range( mirror[0].uv_speed * 0.1f, mirror[0].uv_speed );
+		mirror[0].uv.y = Random.Range( mirror[0].uv_speed * 0.1f, mirror[0].uv_speed );
+		mirror[1].uv.x = Random.Range( mirror[1].uv_speed * 0.1f, mirror[1].uv_speed );
+		mirror[1].uv.y = Random.Range( mirror[1].uv_speed * 0.1f, mirror[1].uv_speed );
 		
 		mirror[0].uv_morph = Random.Range( 0.0f, 2.0f );
 		mirror[1].uv_morph = Random.Range( 0.0f, 2.0f );

@@ -6,7 +6,7 @@ public struct EFFECT_MIRROR
 	public GameObject	obj;
 	public Vector2		uv;
 	public float		uv_morph;
-	public float		uv_spped;
+	public float		uv_speed;
 }
 
 public struct EFFECT_WAVEBOX
@@ -285,7 +285,7 @@ public class game_ui : 	MonoBehaviour
 	/// Counts down only while playing in state 4 or above. Seconds drop once per fixedTime second,
 	/// using time_start as the next deadline.
 	/// </summary>
-	public void Cloc_Time_Step()
+	public void Clock_Time_Step()
 	{
 		if(ui_button_playing == false) return;
 		if(GetComponent<game_data>().Get_Game_State() < 4) return;
@@ -502,7 +502,7 @@ public class game_ui : 	MonoBehaviour
 	void Update ()
 	{
 		// The countdown runs before the dial is redrawn, so ticks reflect this frame's time.
-		Cloc_Time_Step();
+		Clock_Time_Step();
 
 		Update_Time_Box();
 
@@ -620,7 +620,7 @@ public class game_ui : 	MonoBehaviour
 				ui_button_time_frame.transform.rotation = tmpQrt;
 			}
 
-			/// Moster Rotation
+			/// Monster Rotation
 			tmpQrt = Quaternion.identity;
 			// The monster spins 0.5 degrees per frame with no wrap. The angle grows without bound.
 			ui_monster_rot += 0.5f;
@@ -689,9 +689,9 @@ public class game_ui : 	MonoBehaviour
 			// Unlike the other labels, these add the unflipped screen y. They therefore follow the
 			// button with an offset rather than sitting on it.
 			GUI.Label(new Rect(tpos.x - 102.0f*baseW, tpos.y + 390.0f*baseH, 200*baseW, 30*baseH), "Timer", ui_style06);
-			string tii;
-			tii = time_hour.ToString("#00") + " : " + time_minute.ToString("#00") + " : " + time_second.ToString("#00");
-			GUI.Label(new Rect(tpos.x - 102.0f*baseW, tpos.y + 355.0f*baseH, 200*baseW, 30*baseH), tii, ui_style04);
+			string timer_text;
+			timer_text = time_hour.ToString("#00") + " : " + time_minute.ToString("#00") + " : " + time_second.ToString("#00");
+			GUI.Label(new Rect(tpos.x - 102.0f*baseW, tpos.y + 355.0f*baseH, 200*baseW, 30*baseH), timer_text, ui_style04);
 
 			tpos = Camera.main.WorldToScreenPoint(ui_button_back.transform.position);
 			// The back button returns to state 0 with no sound selected. The button rectangles are
@@ -740,7 +740,7 @@ public class game_ui : 	MonoBehaviour
 			return;
 		}
 
-		//Botton-About
+		//Button-About
 		if(GetComponent<game_data>().Get_Game_State() < 4) {
 			ttpos = Camera.main.WorldToScreenPoint(ui_button_about.transform.position);
 			if(GUI.Button(new Rect(ttpos.x - 30, Screen.height - ttpos.y - 30, 60.0f, 60.0f), string.Empty, ui_style01)) {
@@ -756,7 +756,7 @@ public class game_ui : 	MonoBehaviour
 				}
 			}
 
-			//Botton-GooglePlay
+			//Button-GooglePlay
 			ttpos = Camera.main.WorldToScreenPoint(ui_button_googleplay.transform.position);
 			if(GUI.Button(new Rect(ttpos.x - 30, Screen.height - ttpos.y - 30, 60.0f, 60.0f), string.Empty, ui_style01)) {
 				Application.OpenURL("https://play.google.com/store/apps/details?id=YOUR_APP_ID");
@@ -764,17 +764,17 @@ public class game_ui : 	MonoBehaviour
 		}
 
 		/// Button Click
-		int  waa;
-		for(waa=0; waa<ui_button_count; waa++) {
-			ttpos = Camera.main.WorldToScreenPoint(ui_button[waa].obj.transform.position);
-			// In the selection states a tap picks sound waa and starts the transition. In state 4
+		int  i;
+		for(i=0; i<ui_button_count; i++) {
+			ttpos = Camera.main.WorldToScreenPoint(ui_button[i].obj.transform.position);
+			// In the selection states a tap picks sound i and starts the transition. In state 4
 			// a tap on any sound button goes back to state 0. The break stops at the first button
 			// hit.
 			if(GUI.Button(new Rect(ttpos.x - 75, Screen.height - ttpos.y - 75, 150.0f, 150.0f), string.Empty, ui_style01)) {
 				if(GetComponent<game_data>().Get_Game_State() <= 1) {
 					GetComponent<game_data>().Set_Game_State(2);
 					ui_button_moving = 0;
-					ui_button_select = waa;
+					ui_button_select = i;
 					ui_button_play_center.transform.position = ui_button_time_frame_p2;
 					ui_button_time_frame.transform.position = ui_button_time_frame_p2;
 					ui_gun_pick.SetActive(false);
