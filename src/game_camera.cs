@@ -30,7 +30,6 @@ public class game_camera : MonoBehaviour
 	{	
 		//카메라 위치
 		camera_pos = Camera.main.transform.position;
-		camera_pos = camera_pos;
 		
 		// Each axis of the end point is drawn around zero: x and y land in -20 to 20, z in 0 to
 		// 20.

@@ -156,24 +156,23 @@ public class game_monster : MonoBehaviour
 	
 	public void Add_Monster_Node( int index )
 	{
-		int index2 = index;
-		if ( monster[index2].type == 0 ) {
+		if ( monster[index].type == 0 ) {
 			return ;
 		}
 		
 		// The current count doubles as the index of the next node to show.
-		int node = monster[index2].clone_node_count;
+		int node = monster[index].clone_node_count;
 		if ( node >= 19 ) {
 			return ;
 		}
 		
-		monster[index2].clone_node_count ++;
-		monster[index2].clone_node[node].transform.position = monster[index2].pos;
-		monster[index2].clone_node[node].SetActive( true );
+		monster[index].clone_node_count ++;
+		monster[index].clone_node[node].transform.position = monster[index].pos;
+		monster[index].clone_node[node].SetActive( true );
 
-		Vector3 s = monster[index2].clone_node_scale[node];
+		Vector3 s = monster[index].clone_node_scale[node];
 		float c = 1.0f;
-		monster[index2].clone_node[node].transform.localScale = new Vector3( s.x * c, s.y * c, s.z * c );
+		monster[index].clone_node[node].transform.localScale = new Vector3( s.x * c, s.y * c, s.z * c );
 	}
 
 	void Update()

@@ -106,21 +106,13 @@ public class game_ui : 	MonoBehaviour
 		baseW = Screen.width  / ScreenW;
 		baseH = Screen.height / ScreenH;
 
-		int ui_font_size;
-		ui_font_size = ui_style01.fontSize;
-		ui_style01.fontSize = (int) ((float) ui_font_size * baseH);
-		ui_font_size = ui_style02.fontSize;
-		ui_style02.fontSize = (int) ((float) ui_font_size * baseH);
-		ui_font_size = ui_style03.fontSize;
-		ui_style03.fontSize = (int) ((float) ui_font_size * baseH);
-		ui_font_size = ui_style04.fontSize;
-		ui_style04.fontSize = (int) ((float) ui_font_size * baseH);
-		ui_font_size = ui_style05.fontSize;
-		ui_style05.fontSize = (int) ((float) ui_font_size * baseH);
-		ui_font_size = ui_style06.fontSize;
-		ui_style06.fontSize = (int) ((float) ui_font_size * baseH);
-		ui_font_size = ui_style_monster.fontSize;
-		ui_style_monster.fontSize = (int) ((float) ui_font_size * baseH);
+		ui_style01.fontSize = (int) (ui_style01.fontSize * baseH);
+		ui_style02.fontSize = (int) (ui_style02.fontSize * baseH);
+		ui_style03.fontSize = (int) (ui_style03.fontSize * baseH);
+		ui_style04.fontSize = (int) (ui_style04.fontSize * baseH);
+		ui_style05.fontSize = (int) (ui_style05.fontSize * baseH);
+		ui_style06.fontSize = (int) (ui_style06.fontSize * baseH);
+		ui_style_monster.fontSize = (int) (ui_style_monster.fontSize * baseH);
 	}
 
 	// Use this for initialization
@@ -344,9 +336,6 @@ public class game_ui : 	MonoBehaviour
 
 	public void Show_Start_UI( bool on )
 	{
-		Color tmpColor = Color.black;
-		if(on) tmpColor = Color.white;
-
 		for(int i=0; i<ui_button_count; i++) {
 			ui_button[i].obj.SetActive(on);
 		}
@@ -406,7 +395,6 @@ public class game_ui : 	MonoBehaviour
 			timebox_flag[2].transform.localScale = new Vector3(  0  ,  0  ,  0  );
 		}
 
-		float timebox_nd = 1.0f * timebox_count/Mathf.PI;
 		for(int i=0; i<timebox_count; i++) {
 			ttmp = use.transform.position;
 			ttmp.x += (6.6f * Mathf.Sin (1.0f * i  * Mathf.PI / timebox_count * 2) + 0.01f );
@@ -451,11 +439,7 @@ public class game_ui : 	MonoBehaviour
 			Ray r = Camera.main.ScreenPointToRay(Input.mousePosition);
 			RaycastHit hit;
 			if(Physics.Raycast(r, out hit)) {
-				Vector3 tmpHit;
-				GameObject tmpInfo;
-				tmpHit = hit.point;
-				tmpInfo = hit.collider.gameObject;
-				time_step = int.Parse(tmpInfo.name);
+				time_step = int.Parse(hit.collider.gameObject.name);
 				// The result is clamped to 0 through 59, the indices that exist on the dial.
 				if(time_step < 0) time_step = 0;
 				if(time_step > 59) time_step = 59;
@@ -621,7 +605,6 @@ public class game_ui : 	MonoBehaviour
 			}
 
 			/// Monster Rotation
-			tmpQrt = Quaternion.identity;
 			// The monster spins 0.5 degrees per frame with no wrap. The angle grows without bound.
 			ui_monster_rot += 0.5f;
 			tmpQrt = Quaternion.identity;

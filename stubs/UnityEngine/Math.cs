@@ -281,30 +281,4 @@ namespace UnityEngine
 			return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height;
 		}
 	}
-
-	public struct Color
-	{
-		public float r;
-		public float g;
-		public float b;
-		public float a;
-
-		public Color( float r, float g, float b, float a )
-		{
-			this.r = r;
-			this.g = g;
-			this.b = b;
-			this.a = a;
-		}
-
-		public static Color black
-		{
-			get { return new Color( 0, 0, 0, 1 ); }
-		}
-
-		public static Color white
-		{
-			get { return new Color( 1, 1, 1, 1 ); }
-		}
-	}
 }
