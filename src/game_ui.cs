@@ -362,7 +362,7 @@ public class game_ui : 	MonoBehaviour
 		}
 
 		Vector3 ttmp;
-		int    ststep = (timebox_step / viewrate) % 60;
+		int    ststep = (timebox_step / viewrate) % timebox_count;
 		// Places the seconds marker on the same 60-tick circle. A value of 60 or 0 seconds lands
 		// on tick 0 at the top, and 45 seconds left lands on tick 15.
 		int	   tmtick = (60 - time_second) % 60;
